@@ -5,7 +5,7 @@ using AbstractDevice;
 using DevicePcLink.Exceptions;
 using DevicePcLink.Mappers;
 using log4net;
-using Model.Models;
+using GlucoMeter.Model.Models;
 using TaiDoc.PcLink.Connection;
 using TaiDoc.PcLink.Meter;
 using TaiDoc.PcLink.Meter.Record;

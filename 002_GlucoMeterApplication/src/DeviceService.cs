@@ -2,7 +2,7 @@ using GlucoMeter.Application.Abstractions;
 using GlucoMeter.Application.Extensions;
 using GlucoMeter.Application.Interfaces;
 using GlucoMeter.Application.Mapper;
-using Model.Models;
+using GlucoMeter.Model.Models;
 using log4net;
 using SQLite.DatabaseObjects;
 using SQLite.Interfaces;

@@ -1,4 +1,4 @@
-using Model.Enum;
+using GlucoMeter.Model.Enum;
 using TaiDoc.PcLink.Meter.Record;
 
 namespace DevicePcLink.Converters

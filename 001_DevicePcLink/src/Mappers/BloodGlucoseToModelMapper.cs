@@ -1,5 +1,5 @@
 using DevicePcLink.Converters;
-using Model.Models;
+using GlucoMeter.Model.Models;
 using TaiDoc.PcLink.Meter.Record;
 
 namespace DevicePcLink.Mappers

@@ -1,4 +1,4 @@
-using Model.Models;
+using GlucoMeter.Model.Models;
 
 using SQLite.DatabaseObjects;
 

@@ -6,10 +6,6 @@ namespace GlucoMeter.Application.Extensions
 {
     public static class DeviceDbObjectListExtension
     {
-        /// <summary>
-        /// UserId is not copied, so every model in the result has the default UserId even when the
-        /// record has an owner.
-        /// </summary>
         public static List<DeviceModel> ToDeviceModelsList(this IEnumerable<DeviceDbObject> deviceDbObjects)
         {
             var deviceList = new List<DeviceModel>();
@@ -18,6 +14,7 @@ namespace GlucoMeter.Application.Extensions
                 var deviceRecord = new DeviceModel()
                 {
                     Id = bgRecord.Id,
+                    UserId = bgRecord.UserId,
                     Model = bgRecord.Model,
                     ProductId = bgRecord.ProductId,
                     VendorId = bgRecord.VendorId,

@@ -41,10 +41,9 @@ namespace DevicePcLink
                 var pnpDeviceId = port["PNPDeviceID"] as string;
                 var maxBaudRate = port["MaxBaudRate"] as string;
 
-                // A port without a PNP id ends the whole scan with false, and the remaining ports
-                // are not checked.
+                // A port without a PNP id is skipped, and the remaining ports are still checked.
                 if (pnpDeviceId == null)
-                    return false;
+                    continue;
 
                 if (!pnpDeviceId.Contains("VID_") || !pnpDeviceId.Contains("PID_"))
                     continue;

@@ -70,7 +70,73 @@ namespace DevicePcLink
 			}
         }
 
+        public void Connect()
+        {
+            Connect(() => new HidConnection());
+        }
+
+        public void Connect(IMeterRsArgs meterRsArgs)
+        {
+            Connect(() => new RsConnection(meterRsArgs.PortName));
+        }
+
+        /// <summary>
+        /// Raises Connecting, then Connected once the meter answers, or ConnectionFail when it
+        /// does not; IsConnected tells which.
+        /// </summary>
+        private void Connect(Func<AbstractConnection> openConnection)
+        {
+            if (Connecting != null)
+                Connecting.Invoke();
+            try
+            {
+                abstractConnection = openConnection();
+                abstractMeter = abstractConnection.ConnectMeter();
+                if (abstractMeter == null)
+                    throw new ConnectException("No meter answered on the connection");
+            }
+            catch (Exception e)
+            {
+                LogWarn(e);
+                isConnected = false;
+                if (ConnectionFail != null)
+                    ConnectionFail.Invoke();
+                return;
+            }
+
+            isConnected = true;
+            if (Connected != null)
+            {
+                log.Debug("MeterDevice.Connect() invoked an Action: Connected()");
+                Connected.Invoke();
+            }
+        }
+
         public bool IsConnected() { return isConnected; }
+
+        /// <summary>
+        /// Reads the meter's serial number and model once per connection and keeps them; throws
+        /// GetMeterInfoException when the meter does not answer.
+        /// </summary>
+        public DeviceModel GetDeviceInfo()
+        {
+            if (deviceModel != null)
+                return deviceModel;
+            try
+            {
+                deviceModel = new DeviceModel
+                {
+                    SerialNumber = abstractMeter.GetSerialNumber(),
+                    Model = abstractMeter.GetModel()
+                };
+            }
+            catch (Exception e)
+            {
+                LogWarn(e);
+                throw new GetMeterInfoException("Unable to get device info", e);
+            }
+            return deviceModel;
+        }
 
         public List<GlucoseModel> GetGlucoseData()
         {

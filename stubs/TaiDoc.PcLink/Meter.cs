@@ -31,12 +31,20 @@ namespace TaiDoc.PcLink.Meter
 
         public string GetSerialNumber()
         {
-            return ReadLines()[0].Split(',')[0].Trim();
+            return ReadHeader()[0];
         }
 
         public string GetModel()
         {
-            return ReadLines()[0].Split(',')[1].Trim();
+            return ReadHeader()[1];
+        }
+
+        /// <summary>
+        /// The first line: serial number and model.
+        /// </summary>
+        private string[] ReadHeader()
+        {
+            return ReadLines()[0].Split(',').Select(field => field.Trim()).ToArray();
         }
 
         public DateTime GetDateTime()

@@ -179,7 +179,7 @@ namespace DevicePcLink
             catch (Exception e)
             {
                 LogWarn(e);
-                throw new GetDateException("Unable to get device DateTime");
+                throw new GetDateException("Unable to get device DateTime", e);
             }
         }
 
@@ -270,7 +270,7 @@ namespace DevicePcLink
                 if (ConnectionFail != null)
                     ConnectionFail.Invoke();
 
-                throw new GetDateException(e.Message);
+                throw new GetDateException(e.Message, e);
             }
 
             // A fresh list replaces GlucoseList, so earlier references keep the previous read.

@@ -22,7 +22,15 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectSearcher
+    /// <summary>
+    /// Holds no handles here, so Dispose has nothing to release.
+    /// </summary>
+    public class ManagementObjectCollection : List<ManagementBaseObject>, IDisposable
+    {
+        public void Dispose() { }
+    }
+
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly string queryString;
 
@@ -31,7 +39,7 @@ namespace System.Management
             this.queryString = queryString;
         }
 
-        public List<ManagementBaseObject> Get()
+        public ManagementObjectCollection Get()
         {
             if (!string.Equals(queryString.Trim(), "Select * from Win32_SerialPort", StringComparison.OrdinalIgnoreCase))
                 throw new NotSupportedException("Only Win32_SerialPort is answered: " + queryString);
@@ -39,7 +47,7 @@ namespace System.Management
             string root = Environment.GetEnvironmentVariable("SYSFS_ROOT");
             if (string.IsNullOrEmpty(root))
                 root = "/sys";
-            var ports = new List<ManagementBaseObject>();
+            var ports = new ManagementObjectCollection();
             string ttyClass = Path.Combine(root, "class", "tty");
             if (!Directory.Exists(ttyClass))
                 return ports;
@@ -56,6 +64,8 @@ namespace System.Management
             }
             return ports;
         }
+
+        public void Dispose() { }
 
         /// <summary>
         /// USB\VID_xxxx&amp;PID_xxxx\name from the first folder above the port with idVendor and

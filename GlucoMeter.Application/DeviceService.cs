@@ -74,14 +74,12 @@ namespace GlucoMeter.Application
         public List<DeviceModel> GetbyUserId(int userId)
         {
             List<DeviceDbObject> deviceDbObjects = Repository.GetAll();
-            // Despite the variable name, nothing is deleted here; these are the given user's
-            // devices, possibly an empty list.
-            List<DeviceDbObject> devicesToDelete = deviceDbObjects.FindAll(x => x.UserId == userId).ToList();
-            if (!devicesToDelete.Any())
+            List<DeviceDbObject> userDevices = deviceDbObjects.FindAll(x => x.UserId == userId).ToList();
+            if (!userDevices.Any())
             {
                 log.Debug("DeviceService.GetbyUserId() returned an empty list");
             }
-            return devicesToDelete.ToDeviceModelsList();
+            return userDevices.ToDeviceModelsList();
         }
         public DeviceModel GetBySerialNumber(string serialNumber)
         {

@@ -21,8 +21,8 @@ namespace GlucoMeter.Application
         }
         public GlucoseLevelModel GetById(int id)
         {
-            GlucoseLevelDbObject glucoseLevelDbObjects = Repository.GetById(id);
-            return GlucoseLevelMapper.ToModel(glucoseLevelDbObjects);
+            GlucoseLevelDbObject glucoseLevelDbObject = Repository.GetById(id);
+            return GlucoseLevelMapper.ToModel(glucoseLevelDbObject);
         }
         public GlucoseLevelModel GetByUserId(int userId)
         {
@@ -45,10 +45,10 @@ namespace GlucoMeter.Application
         public void DeleteByUserId(int userId)
         {
             List<GlucoseLevelDbObject> glucoseLevelDbObjects = Repository.GetAll();
-            List<GlucoseLevelDbObject> userGLucoseLevelDbObjects = glucoseLevelDbObjects.FindAll(x => x.UserId == userId).ToList();
-            if (userGLucoseLevelDbObjects.Any())
+            List<GlucoseLevelDbObject> userGlucoseLevelDbObjects = glucoseLevelDbObjects.FindAll(x => x.UserId == userId).ToList();
+            if (userGlucoseLevelDbObjects.Any())
             {
-                foreach (GlucoseLevelDbObject glucoseLevelDbObject in userGLucoseLevelDbObjects)
+                foreach (GlucoseLevelDbObject glucoseLevelDbObject in userGlucoseLevelDbObjects)
                 {
                     Repository.Delete(glucoseLevelDbObject);
                 }

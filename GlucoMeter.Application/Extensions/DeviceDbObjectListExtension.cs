@@ -9,16 +9,16 @@ namespace GlucoMeter.Application.Extensions
         public static List<DeviceModel> ToDeviceModelsList(this IEnumerable<DeviceDbObject> deviceDbObjects)
         {
             var deviceList = new List<DeviceModel>();
-            foreach (var bgRecord in deviceDbObjects)
+            foreach (var deviceDbObject in deviceDbObjects)
             {
                 var deviceRecord = new DeviceModel()
                 {
-                    Id = bgRecord.Id,
-                    UserId = bgRecord.UserId,
-                    Model = bgRecord.Model,
-                    ProductId = bgRecord.ProductId,
-                    VendorId = bgRecord.VendorId,
-                    SerialNumber = bgRecord.SerialNumber
+                    Id = deviceDbObject.Id,
+                    UserId = deviceDbObject.UserId,
+                    Model = deviceDbObject.Model,
+                    ProductId = deviceDbObject.ProductId,
+                    VendorId = deviceDbObject.VendorId,
+                    SerialNumber = deviceDbObject.SerialNumber
                 };
                 deviceList.Add(deviceRecord);
             }

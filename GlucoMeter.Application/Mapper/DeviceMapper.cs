@@ -11,7 +11,7 @@ namespace GlucoMeter.Application.Mapper
         /// </summary>
         public static DeviceModel ToModel(this DeviceDbObject domain)
         {
-            var  userModel = new DeviceModel
+            var  deviceModel = new DeviceModel
             {
                 Id = domain.Id,
                 UserId = domain.UserId,
@@ -20,7 +20,7 @@ namespace GlucoMeter.Application.Mapper
                 ProductId = domain.ProductId,
                 VendorId = domain.VendorId
             };
-            return userModel;
+            return deviceModel;
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace GlucoMeter.Application.Mapper
         /// </summary>
         public static DeviceDbObject ToDbObject(this DeviceModel domain)
         {
-            var userDbModel = new DeviceDbObject
+            var deviceDbModel = new DeviceDbObject
             {
                 Id = domain.Id,
                 UserId = domain.UserId,
@@ -37,7 +37,7 @@ namespace GlucoMeter.Application.Mapper
                 ProductId = domain.ProductId,
                 VendorId = domain.VendorId
             };
-            return userDbModel;
+            return deviceDbModel;
         }
     }
 }

@@ -16,14 +16,14 @@ namespace GlucoMeter.Application.Mapper
                 return null;
             }
 
-            var userModel = new GlucoseLevelModel
+            var glucoseLevelModel = new GlucoseLevelModel
             {
                 Id = domain.Id,
                 UserId = domain.UserId,
                 RangeEnd = domain.RangeEnd,
                 RangeStart = domain.RangeStart,
             };
-            return userModel;
+            return glucoseLevelModel;
         }
 
         /// <summary>
@@ -37,14 +37,14 @@ namespace GlucoMeter.Application.Mapper
                 return null;
             }
 
-            var userDbModel = new GlucoseLevelDbObject
+            var glucoseLevelDbModel = new GlucoseLevelDbObject
             {
                 Id = domain.Id,
                 UserId = domain.UserId,
                 RangeEnd = domain.RangeEnd,
                 RangeStart = domain.RangeStart,
             };
-            return userDbModel;
+            return glucoseLevelDbModel;
         }
     }
 }

@@ -253,13 +253,13 @@ namespace DevicePcLink
             if (DataLoading != null)
                 DataLoading.Invoke();
 
-            var glucoseData = new List<AbstractRecord>();
+            var records = new List<AbstractRecord>();
             try
             {
                 var total = abstractMeter.GetRecordAmount(MeterUserNo.MeterUser1);
                 for (var idx = 0; idx < total; idx++)
                 {
-                    glucoseData.Add(abstractMeter.GetRecord(idx, MeterUserNo.MeterUser1));
+                    records.Add(abstractMeter.GetRecord(idx, MeterUserNo.MeterUser1));
                     if(DataLoadingProgress != null)
                         DataLoadingProgress.Invoke(total, idx);
                 }
@@ -275,7 +275,7 @@ namespace DevicePcLink
 
             // A fresh list replaces GlucoseList, so earlier references keep the previous read.
             GlucoseList = new List<GlucoseModel>();
-            foreach (var record in glucoseData)
+            foreach (var record in records)
             {
                 // The cast throws InvalidCastException for any record that is not a BloodGlucose,
                 // and that exception is not caught here.

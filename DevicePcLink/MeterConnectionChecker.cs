@@ -40,7 +40,6 @@ namespace DevicePcLink
                     // ReSharper disable once PossibleNullReferenceException
                     var deviceId = port["DeviceID"] as string;
                     var pnpDeviceId = port["PNPDeviceID"] as string;
-                    var maxBaudRate = port["MaxBaudRate"] as string;
 
                     // A port without a PNP id is skipped, and the remaining ports are still checked.
                     if (pnpDeviceId == null)
